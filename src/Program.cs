@@ -14,6 +14,12 @@ namespace Launcher
         /// </summary>
         private static object splash; // AlnoZa.Utils.Splash
 
+        [STAThread]
+        static void Main()
+        {
+            StartApplication();
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void StartApplication()
         {
@@ -146,6 +152,13 @@ namespace Launcher
                 SetMainForm(this, new FreeScreenVideoRecorder.Main());
                 if (GetMainForm(this) != null)
                     (GetMainForm(this) as AlnoZa.AppFx.BrareniaMain).SetSplash((AlnoZa.Utils.Splash)AppBootstrap.splash);
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            internal static void ConfigureApplication(object p1)
+            {
+                // The program ends when the main window closes, whatever other forms are open.
+                ((MainApplication)p1).ShutdownStyle = Microsoft.VisualBasic.ApplicationServices.ShutdownMode.AfterMainFormCloses;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
