@@ -28,7 +28,6 @@ namespace AlnoZa.Utils
         {
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
-            ShowInTaskbar = false;
             Font = new Font(Font.FontFamily, 20);
         }
 
