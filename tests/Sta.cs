@@ -62,6 +62,9 @@ namespace FreeScreenVideoRecorder.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Every control inside parent, at any depth.
+        /// </summary>
         public static IEnumerable<Control> Descendants(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
