@@ -142,7 +142,7 @@ namespace Launcher
                 {
                     // Any failure while loading the splash picture or showing it is swallowed, so
                     // startup goes on without a splash and splash stays null.
-                    AppBootstrap.splash = AlnoZa.Utils.Splash.ShowSplash(appName, new System.Drawing.Bitmap((System.IO.Stream)GetManifestResourceStream2(GetTypeFromHandle(typeof(AlnoZa.Resources.CommonData).TypeHandle).Assembly, AlnoZa.Resources.CommonData.FilesDir + "Splash.png")));
+                    AppBootstrap.splash = AlnoZa.Utils.Splash.ShowSplash(appName, new System.Drawing.Bitmap((System.IO.Stream)GetManifestResourceStream(GetTypeFromHandle(typeof(AlnoZa.Resources.CommonData).TypeHandle).Assembly, AlnoZa.Resources.CommonData.FilesDir + "Splash.png")));
                 }
                 catch
                 {
@@ -222,7 +222,7 @@ namespace Launcher
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object GetManifestResourceStream2(object p1, object p2)
+            internal static object GetManifestResourceStream(object p1, object p2)
             {
                 return ((Assembly)p1).GetManifestResourceStream((string)p2);
             }
