@@ -120,7 +120,7 @@ namespace Launcher
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private void MainApplication_StartupNextInstance(object p1, Microsoft.VisualBasic.ApplicationServices.StartupNextInstanceEventArgs args)
+            private void MainApplication_StartupNextInstance(object sender, Microsoft.VisualBasic.ApplicationServices.StartupNextInstanceEventArgs args)
             {
                 // WindowsFormsApplicationBase raises this in the first instance when a second
                 // launch starts; the second process exits after handing over its arguments, so no
